@@ -1,0 +1,9 @@
+namespace shortcut._Models
+{
+    public class NetworkObject
+    {
+        public string path { get; set; }
+
+        public string driveletter { get; set; }
+    }
+}
