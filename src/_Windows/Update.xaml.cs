@@ -12,10 +12,12 @@ namespace shortcut._Windows
     public partial class Update : UserControl
     {
         UpdateVersion version;
-        public Update(UpdateVersion _version)
+        MainWindow parent;
+        public Update(UpdateVersion _version, MainWindow _parent)
         {
             InitializeComponent();
             this.version = _version;
+            this.parent = _parent;
             txtHeader.Text = $"It's time to update";
             txtVersion.Text = $"Version: {version.Major}.{version.Minor}.{version.Build}.{version.Revision}";
             txtChangelogHeader.Text = $"Changes in this update.";
@@ -28,6 +30,7 @@ namespace shortcut._Windows
 
         private void btnSkip_Click(object sender, RoutedEventArgs e)
         {
+            parent.ChangePage("login", null);
         }
 
         async private void StartDownload()
