@@ -54,7 +54,7 @@ namespace shortcut
             }
             catch (Exception ex)
             {
-                throw ex;
+                MessageBox.Show(ex.Message);
             }
         }
 

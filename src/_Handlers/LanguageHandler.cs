@@ -38,7 +38,7 @@ namespace shortcut._Handlers
                 {
                     if (item == strLanguage.ToLower())
                     {
-                        foreach (string line in File.ReadAllLines(string.Format("{0}\\{1}.txt", strPath2Languages, item), System.Text.Encoding.Default))
+                        foreach (string line in File.ReadAllLines(string.Format("{0}\\{1}.txt", strPath2Languages, item), System.Text.Encoding.UTF8))
                         {
                             if (line.ToLower().StartsWith(strObject.ToLower()))
                             {
@@ -125,7 +125,7 @@ namespace shortcut._Handlers
                 }
                 else
                 {
-                    System.Windows.MessageBox.Show(getTranslation("danish", "LanguageError1", "The translation file already exists"));
+                    System.Windows.MessageBox.Show(getTranslation("dan", "LanguageError1", "The translation file already exists"));
                 }
                 return true;
             } catch (FileNotFoundException ex)

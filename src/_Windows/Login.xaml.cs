@@ -53,7 +53,9 @@ namespace shortcut._Windows
 
             if (string.IsNullOrEmpty(domain))
             {
-                throw new Exception("Config file error");
+                TextBlockError.Text = "Config file error";
+                TextBlockError.Visibility = Visibility.Visible;
+                return;
             }
 
             System.Diagnostics.Process.Start($"https://selvbetjening.{domain}.dk");
@@ -73,9 +75,11 @@ namespace shortcut._Windows
 
                 LoginHandler loginHandler = new LoginHandler();
 
-                UserToken result = await loginHandler.Login(TextBoxUsername.Text, TextBoxPassword.SecurePassword, TButtonRememberMe.IsChecked.Value);
+                string username = TextBoxUsername.Text;
+                UserToken result = await loginHandler.Login(username, TextBoxPassword.SecurePassword, TButtonRememberMe.IsChecked.Value);
 
-                if (result.error == null)
+                // LoginHandler accepts a login only when the server reports the same username.
+                if (result.error == null && result.username == username)
                 {
                     parent.ChangePage("home", result);
                 }
@@ -90,13 +94,17 @@ namespace shortcut._Windows
             }
             catch (Exception ex)
             {
-                throw ex;
+                TextBlockError.Text = ex.Message;
+                TextBlockError.Visibility = Visibility.Visible;
+
+                progressLogin.Visibility = Visibility.Hidden;
+                btnLogin.IsEnabled = true;
             }
         }
 
         private void OnKeyDownHandler(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
+            if (e.Key == Key.Return && btnLogin.IsEnabled)
             {
                 TryLogin();
             }

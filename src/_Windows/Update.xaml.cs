@@ -57,7 +57,8 @@ namespace shortcut._Windows
             }
             catch (Exception e)
             {
-                throw e;
+                MessageBox.Show(e.Message);
+                return false;
             }
         }
     }

@@ -100,7 +100,7 @@ namespace shortcut._Windows.Welcome_pages
             }
             catch(Exception e)
             {
-                throw e;
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -115,6 +115,7 @@ namespace shortcut._Windows.Welcome_pages
         {
             try
             {
+                ButtonNext.IsEnabled = false;
                 var cHandler = new ConfigHandler();
                 var api = new APIHandler();
                 var printserver = await api.GetPrintServerAsync($"/printserver?school={school.shortName}&address={ComboBoxPickAddress.SelectedValue.ToString()}");
@@ -127,13 +128,12 @@ namespace shortcut._Windows.Welcome_pages
 
                 StatusProgress.Visibility = Visibility.Visible;
                 StatusTextBlock.Visibility = Visibility.Visible;
-                ButtonNext.IsEnabled = false;
 
                 await Task.WhenAll(Task2, Task3, Task4, Task1, Task5, Task6);
             }
             catch(Exception e)
             {
-                throw e;
+                MessageBox.Show(e.Message);
             }
         }
     }

@@ -51,6 +51,13 @@ namespace shortcut._Windows.Welcome_pages
                 ButtonDownload.Content = "Done";
                 ProgressDownload.Visibility = Visibility.Hidden;
             }
+            else
+            {
+                TextBlockDownload.Visibility = Visibility.Visible;
+                ProgressDownload.Visibility = Visibility.Hidden;
+                ButtonDownload.Content = "Download";
+                ButtonDownload.IsEnabled = true;
+            }
         }
 
         async private Task<bool> DownloadProgram()
@@ -73,7 +80,8 @@ namespace shortcut._Windows.Welcome_pages
             }
             catch(Exception e)
             {
-                throw e;
+                MessageBox.Show(e.Message);
+                return false;
             }
         }
 
