@@ -15,13 +15,11 @@ namespace shortcut._Handlers
         /// Resolved once, when the class is first used. A later change to the config path is not
         /// picked up.
         /// </summary>
-        static string strPath2Languages = ConfigPath();
+        static string strPath2Languages = TranslationPath();
 
-        private static string ConfigPath()
+        private static string TranslationPath()
         {
-            string strReturn;
-            strReturn = string.Format("{0}\\Translation", ConfigHandler.ConfigPath());
-            return strReturn;
+            return string.Format("{0}\\Translation", ConfigHandler.ConfigPath());
         }
 
         /// <summary>
@@ -45,7 +43,7 @@ namespace shortcut._Handlers
                                 // The text between the first and second ';' is used, so
                                 // "LanguageError1;Text" yields "Text". A matching line without ';'
                                 // throws and falls back to English.
-                                strResult = (line.Split(';'))[1];
+                                strResult = line.Split(';')[1];
                                 break;
                             }
                         }
@@ -100,7 +98,6 @@ namespace shortcut._Handlers
 
         public bool createLanguageFile(string strLanguage)
         {
-            LanguageHandler lh = new LanguageHandler();
             try
             {
                 string strPath = string.Format("{0}\\{1}.txt", strPath2Languages, strLanguage);
@@ -113,7 +110,7 @@ namespace shortcut._Handlers
                     // The copy needs "eng.txt" to exist and hold at least two lines. Its second
                     // line becomes the header.
                     string[] strContent = File.ReadAllLines(string.Format("{0}\\{1}.txt", strPath2Languages, "eng"));
-                    strContent[1] = string.Format("# {0} language file", lh.convertThreeLetterNameToFullName(strLanguage));
+                    strContent[1] = string.Format("# {0} language file", convertThreeLetterNameToFullName(strLanguage));
                     // If exclusive access fails, the new file stays empty but true is still
                     // returned.
                     if (IsFileAvailable(strPath))
