@@ -37,8 +37,6 @@ namespace shortcut._Windows.Welcome_pages
             {
                 ComboBoxPickAddress.Visibility = Visibility.Visible;
 
-                var selectedValue = e.AddedItems[0].ToString();
-
                 school = schools.Find(x => x.name == e.AddedItems[0].ToString());
 
                 if (school != null)
@@ -119,17 +117,17 @@ namespace shortcut._Windows.Welcome_pages
                 var cHandler = new ConfigHandler();
                 var api = new APIHandler();
                 var printserver = await api.GetPrintServerAsync($"/printserver?school={school.shortName}&address={ComboBoxPickAddress.SelectedValue.ToString()}");
-                Task<string> Task1 = api.DownloadAsync($"{school.shortName}.png");
-                Task<bool> Task2 = cHandler.SetConfigSettingAsync("school", school.name);
-                Task<bool> Task3 = cHandler.SetConfigSettingAsync("location", ComboBoxPickAddress.SelectedValue.ToString());
-                Task<bool> Task4 = cHandler.SetConfigSettingAsync("domain", school.shortName);
-                Task<bool> Task5 = cHandler.SetConfigSettingAsync("externaldomain", school.externaldomain);
-                Task<bool> Task6 = cHandler.SetConfigSettingAsync("printserver", printserver);
+                Task<string> downloadLogo = api.DownloadAsync($"{school.shortName}.png");
+                Task<bool> saveSchool = cHandler.SetConfigSettingAsync("school", school.name);
+                Task<bool> saveLocation = cHandler.SetConfigSettingAsync("location", ComboBoxPickAddress.SelectedValue.ToString());
+                Task<bool> saveDomain = cHandler.SetConfigSettingAsync("domain", school.shortName);
+                Task<bool> saveExternalDomain = cHandler.SetConfigSettingAsync("externaldomain", school.externaldomain);
+                Task<bool> savePrintServer = cHandler.SetConfigSettingAsync("printserver", printserver);
 
                 StatusProgress.Visibility = Visibility.Visible;
                 StatusTextBlock.Visibility = Visibility.Visible;
 
-                await Task.WhenAll(Task2, Task3, Task4, Task1, Task5, Task6);
+                await Task.WhenAll(saveSchool, saveLocation, saveDomain, downloadLogo, saveExternalDomain, savePrintServer);
             }
             catch(Exception e)
             {
