@@ -30,14 +30,13 @@ namespace shortcut._Windows
         {
             if (Directory.Exists(ConfigHandler.ConfigPath()))
             {
-                string path = Path.Combine(ConfigHandler.ConfigPath());
+                string path = ConfigHandler.ConfigPath();
                 var domain = await cHandler.GetConfigSettingAsync("domain");
                 path = Path.Combine(path, $"{domain}.png");
 
                 if (File.Exists(path))
                 {
-                    var imgUri = new Uri(path);
-                    imgLogo.Source = new BitmapImage(imgUri);
+                    imgLogo.Source = new BitmapImage(new Uri(path));
                 }
             }
         }

@@ -18,9 +18,9 @@ namespace shortcut._Windows
             InitializeComponent();
             this.version = _version;
             this.parent = _parent;
-            txtHeader.Text = $"It's time to update";
+            txtHeader.Text = "It's time to update";
             txtVersion.Text = $"Version: {version.Major}.{version.Minor}.{version.Build}.{version.Revision}";
-            txtChangelogHeader.Text = $"Changes in this update.";
+            txtChangelogHeader.Text = "Changes in this update.";
             txtChangelog.Text = $"{version.Changelog}";
         }
         private void btnUpdate_Click(object sender, RoutedEventArgs e)

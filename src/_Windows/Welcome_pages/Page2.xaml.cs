@@ -29,7 +29,7 @@ namespace shortcut._Windows.Welcome_pages
             }
         }
 
-        public string HeaderText => $"First you have to choose your school.";
+        public string HeaderText => "First you have to choose your school.";
 
         private void ComboBoxPickSchool_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -31,8 +31,8 @@ namespace shortcut._Windows.Welcome_pages
             }
         }
 
-        public string HeaderText => $"Need to download additional software.";
-        public string ContentText => $"Before you can use this program outside the school. We have to download and install VPN software on your computer. \n\nVPN stand for Virtual Private Network and is a program which alow us to make a secure connection to the school.";
+        public string HeaderText => "Need to download additional software.";
+        public string ContentText => "Before you can use this program outside the school. We have to download and install VPN software on your computer. \n\nVPN stand for Virtual Private Network and is a program which alow us to make a secure connection to the school.";
 
         private void ButtonDownload_Click(object sender, RoutedEventArgs e)
         {
@@ -87,8 +87,7 @@ namespace shortcut._Windows.Welcome_pages
 
         private void ButtonNext_Click(object sender, RoutedEventArgs e)
         {
-            Object o = new Object();
-            parent.ChangePage("login", o);
+            parent.ChangePage("login", new object());
         }
     }
 }
